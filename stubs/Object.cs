@@ -219,11 +219,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awake, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-    }
-
-    public class Coroutine
-    {
+        public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
     }
 
     // Positions and rotations are kept local; 2D only needs a rotation about z.
@@ -250,7 +246,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Quaternion rotation

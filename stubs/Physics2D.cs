@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float drag;
-        public float mass = 1f;
 
         public float rotation
         {
@@ -25,7 +24,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += force * ((mode == ForceMode2D.Impulse ? 1f : Time.deltaTime) / mass);
+            velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
         }
     }
 

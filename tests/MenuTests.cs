@@ -33,9 +33,15 @@ public class MenuTests : Game
         Assert.Equal("80/100", Text("HealthNumbers"));
         Assert.Equal("Coins: 7", Text("CoinsText"));
 
-        Run("scene Main_Menu", "call QuitButton PlayClickSound", "call MainMenu QuitGame");
-        Assert.Equal(1, Played("ButtonClickSound"));
+        Run("scene Main_Menu", "call MainMenu QuitGame");
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void AButtonClickPlaysTheClickSound()
+    {
+        Run("scene Main_Menu", "call QuitButton PlayClickSound");
+        Assert.Equal(1, Played("ButtonClickSound"));
     }
 
     [Fact]
