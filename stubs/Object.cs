@@ -28,7 +28,7 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return o != null; }
-        public override bool Equals(object other) { return other is Object o ? this == o : other == null && this == null; }
+        public override bool Equals(object other) { return other is Object o && this == o; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
@@ -40,7 +40,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Clone(original as GameObject ?? ((Component)(Object)original).gameObject, null, map);
+            GameObject copy = Clone((GameObject)(Object)original, null, map);
             foreach (var pair in map)
             {
                 if (pair.Key is Component && !(pair.Key is Transform))
@@ -61,7 +61,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.Enter(copy);
-            return original is GameObject ? (T)(Object)copy : (T)map[original];
+            return (T)(Object)copy;
         }
 
         static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -152,17 +152,7 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>()
-        {
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default(T);
-        }
+        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
