@@ -78,8 +78,7 @@ public static class Host
                 Engine.Release(Enum.Parse<KeyCode>(w[1]));
                 return true;
             case "mouse":
-                string[] xy = w[1..].SelectMany(s => s.Split(' ')).ToArray();
-                Engine.Pointer(float.Parse(xy[0]), float.Parse(xy[1]));
+                Engine.Pointer(float.Parse(w[1]), float.Parse(w[2]));
                 return true;
             case "click":
                 Engine.Click();
