@@ -227,7 +227,7 @@ namespace UnityEngine
                     return Color.Lerp(keys[i - 1].color, keys[i].color, t);
                 }
             }
-            return time <= keys[0].time ? keys[0].color : keys[keys.Length - 1].color;
+            return keys[keys.Length - 1].color;
         }
     }
 
