@@ -92,7 +92,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public int pixelWidth = 800, pixelHeight = 600;
 
-        public static Camera main { get { return Engine.Objects.Where(o => o.activeInHierarchy && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
+        public static Camera main { get { return Engine.objects.Where(o => o.activeInHierarchy && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {

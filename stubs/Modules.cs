@@ -74,7 +74,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
         public static Scene GetActiveScene() { return active; }
 
-        internal static void Loaded(string name) { sceneLoaded?.Invoke(active, LoadSceneMode.Single); }
+        internal static void Loaded() { sceneLoaded?.Invoke(active, LoadSceneMode.Single); }
 
         internal static void Reset()
         {
