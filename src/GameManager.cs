@@ -162,8 +162,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void NewGame() {
         PlayerPrefs.DeleteKey("SaveState");
-        // Reloads the current scene, not Level_1, although LevelName is set to Level_1.
-        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene("Level_1");
 
         HP = 100;
         Coins = 0;

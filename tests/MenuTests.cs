@@ -59,15 +59,17 @@ public class MenuTests : Game
     [Fact]
     public void SaveKeyWritesTheRunStateAndDeleteKeyStartsANewGame()
     {
-        Level("Level_1", "30|70|1|2|0|0|Level_1|3");
+        Level("Level_2", "30|70|1|2|0|0|Level_2|3");
         Assert.Equal("70/125", Text("HealthNumbers"));
         Assert.Equal("Potions: 3", Text("PotionText"));
         GameManager.instance.Coins = 12;
         Run("press Alpha1");
-        Assert.Equal("12|70|1|2|0|0|Level_1|3", Save);
+        Assert.Equal("12|70|1|2|0|0|Level_2|3", Save);
 
         Run("press Alpha0", "wait 0.1");
+        Assert.Equal("Level_1", SceneManager.GetActiveScene().name);
         Assert.Equal("0|100|0|0|0|0|Level_1|0", Save);
+        Assert.Equal("100/100", Text("HealthNumbers"));
         Assert.Equal("Coins: 0", Text("CoinsText"));
         Assert.Equal("Potions: 0", Text("PotionText"));
     }
