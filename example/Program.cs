@@ -13,7 +13,6 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    // Screen pixels map to the world through the main camera: 60 pixels a unit, (400, 300) at its centre.
     public static void Start(string playerPrefsPath, int randomSeed)
     {
         Engine.Reset(playerPrefsPath, randomSeed);
@@ -78,6 +77,7 @@ public static class Host
                 Engine.Release(Enum.Parse<KeyCode>(w[1]));
                 return true;
             case "mouse":
+                // Screen pixels map to the world through the main camera: 60 pixels a unit, (400, 300) at its centre.
                 Engine.Pointer(float.Parse(w[1]), float.Parse(w[2]));
                 return true;
             case "click":

@@ -290,9 +290,10 @@ public static class Scenes
         shooter.shootingRange = 3f;
         shooter.dmg = 5f;
         shooter.bullet = Engine.Prefab(EnemyBullet("EnemyBullet"));
-        shooter.bullet.AddComponent<EnemyBulletScript>().speed = 4f;
-        shooter.bullet.GetComponent<EnemyBulletScript>().secondsToDestroySelfe = 3f;
-        shooter.bullet.GetComponent<EnemyBulletScript>().bulletDamage = 5f;
+        var bulletScript = shooter.bullet.AddComponent<EnemyBulletScript>();
+        bulletScript.speed = 4f;
+        bulletScript.secondsToDestroySelfe = 3f;
+        bulletScript.bulletDamage = 5f;
         shooter.weaponBarrel = Make("Barrel", 0.4f, 0, enemy);
         return enemy;
     }
