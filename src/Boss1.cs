@@ -59,10 +59,9 @@ public class Boss1 : MonoBehaviour
                 if (nextFireTime < Time.time) // shooting 2 projictiles
                 {
                     // Both barrels fire in the same frame, so each cooldown releases two bullets.
-                    Instantiate(bullet, weaponBarrel[0].transform.position, Quaternion.identity);
-                    Instantiate(bullet, weaponBarrel[1].transform.position, Quaternion.identity);
-
-                    bullet.GetComponent<EnemyBulletScript>().bulletDamage = dmg; // geting the dmg of the enemy to the bullet
+                    // Each bullet gets the dmg of the enemy.
+                    Instantiate(bullet, weaponBarrel[0].transform.position, Quaternion.identity).GetComponent<EnemyBulletScript>().bulletDamage = dmg;
+                    Instantiate(bullet, weaponBarrel[1].transform.position, Quaternion.identity).GetComponent<EnemyBulletScript>().bulletDamage = dmg;
 
                     // With fireRate 1.25, a shot at t=10 allows the next one after t=11.25.
                     nextFireTime = Time.time + fireRate;

@@ -73,7 +73,7 @@ public class Boss2 : MonoBehaviour
     }
     /// <summary>
     /// The 75% block comes after the 50% block. If one hit drops health from above 75% to 50% or
-    /// below, the 50% block runs first and the 75% block then switches every vulcan child back off.
+    /// below, the 50% block runs first and the 75% block leaves every vulcan child on.
     /// </summary>
     void LateUpdate()
     {
@@ -107,7 +107,7 @@ public class Boss2 : MonoBehaviour
             for (int i = 0; i < vulcans.Length; i++)
             {
                 vulcans[i].SetActive(true);
-                vulcans[i].transform.GetChild(0).gameObject.SetActive(false);
+                vulcans[i].transform.GetChild(0).gameObject.SetActive(isHalfHealth);
 
             }
         }
@@ -115,16 +115,14 @@ public class Boss2 : MonoBehaviour
 
     private void ShootLeft()
     {
-            Instantiate(BigBullet, weaponBarrel[1].transform.position, Quaternion.identity);
-                BigBullet.GetComponent<SpiralBulletSpawner>().bulletDamage = dmg;
+            Instantiate(BigBullet, weaponBarrel[1].transform.position, Quaternion.identity).GetComponent<SpiralBulletSpawner>().bulletDamage = dmg;
             // Toggles the side so the next volley comes from the right barrel.
             RightOrLeft = true;
             nextFireTime = Time.time + fireRate;
     }
     private void ShootRight()
     {
-                        Instantiate(BigBullet, weaponBarrel[2].transform.position, Quaternion.identity);
-                            BigBullet.GetComponent<SpiralBulletSpawner>().bulletDamage = dmg;
+                        Instantiate(BigBullet, weaponBarrel[2].transform.position, Quaternion.identity).GetComponent<SpiralBulletSpawner>().bulletDamage = dmg;
                         RightOrLeft = false;
                         nextFireTime = Time.time + fireRate;
     }

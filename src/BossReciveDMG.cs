@@ -10,6 +10,8 @@ public class BossReciveDmg : MonoBehaviour
     public float maxHealth;
     public float currentHealth;
 
+    private bool isDead;
+
     public GameObject healthBar;
     public Slider healthBarSlider;
 
@@ -46,8 +48,10 @@ public class BossReciveDmg : MonoBehaviour
     }
     private void DeathCheck()
     {
-        if (currentHealth <= 0)
+        // Destroy waits for the end of the frame, so a second hit in the same step must not die again.
+        if (currentHealth <= 0 && !isDead)
         {
+            isDead = true;
             // 100% loot
             BackGroundMusic.volume = 0.75f;
             Instantiate(portal, transform.position, Quaternion.identity);

@@ -9,6 +9,8 @@ public class EnemyReciveDamage : MonoBehaviour
     public float maxHealth;
     public float currentHealth;
 
+    private bool isDead;
+
     public GameObject healthBar;
     public Slider healthBarSlider;
 
@@ -35,8 +37,10 @@ public class EnemyReciveDamage : MonoBehaviour
     }
     private void DeathCheck()
     {
-        if (currentHealth <= 0)
+        // Destroy waits for the end of the frame, so a second hit in the same step must not die again.
+        if (currentHealth <= 0 && !isDead)
         {
+            isDead = true;
             //drop goud
             if(dropChance>=9)
             {

@@ -52,9 +52,7 @@ public class EnemyShootAndChase : MonoBehaviour
                 if (nextFireTime < Time.time) // shooting a projictile
                 {           
                     GetFacingDirecetion();
-                    Instantiate(bullet, weaponBarrel.transform.position, Quaternion.identity);
-                    // This writes to the prefab asset, not to the bullet just created.
-                    bullet.GetComponent<EnemyBulletScript>().bulletDamage = dmg; // geting the dmg of the enemy to the bullet
+                    Instantiate(bullet, weaponBarrel.transform.position, Quaternion.identity).GetComponent<EnemyBulletScript>().bulletDamage = dmg; // geting the dmg of the enemy to the bullet
                     // The first shot is immediate, because nextFireTime starts at 0.
                     nextFireTime = Time.time + fireRate;
                 }

@@ -34,11 +34,9 @@ public class EnemySpawner : MonoBehaviour
     {
         for (int i = 0; i < Enemies.Length; i++)
         {
-            // Offsets add up across the loop, so later enemies can drift up to Offset × count from
-            // the spawn point.
-            SpawnPosition.x += Random.Range(Offset, -Offset);
-            SpawnPosition.y += Random.Range(Offset, -Offset);
-            Instantiate(Enemies[i], SpawnPosition, Quaternion.identity);
+            // Each enemy lands within Offset of the spawn point on both axes.
+            Vector3 position = SpawnPosition + new Vector3(Random.Range(Offset, -Offset), Random.Range(Offset, -Offset), 0f);
+            Instantiate(Enemies[i], position, Quaternion.identity);
         }
     }
 

@@ -66,9 +66,7 @@ public class GameManager : MonoBehaviour {
             Weapon = Player.transform.GetChild(0).GetChild(1).GetComponent<SpawnBulletOnLeftClick>();
             PauseMenu = GameObject.Find("PauseMenu").GetComponent<PauseMenu>();
             coinsText = GameObject.Find("CoinsText").GetComponent<TextMeshProUGUI>();
-            // The chained assignment leaves both coinsText and coinsTextPauseMenu pointing at the
-            // pause menu label.
-            coinsTextPauseMenu = coinsText = GameObject.Find("CoinsTextPauseMenu").GetComponent<TextMeshProUGUI>();
+            coinsTextPauseMenu = GameObject.Find("CoinsTextPauseMenu").GetComponent<TextMeshProUGUI>();
             StartCoroutine(RestartGameIfNoSave());
         }
     }
@@ -103,7 +101,7 @@ public class GameManager : MonoBehaviour {
 
         if(coinsTextPauseMenu == null) {
             if(SceneManager.GetActiveScene().name != "Main_Menu") {
-                coinsTextPauseMenu = coinsText = GameObject.Find("CoinsTextPauseMenu").GetComponent<TextMeshProUGUI>();
+                coinsTextPauseMenu = GameObject.Find("CoinsTextPauseMenu").GetComponent<TextMeshProUGUI>();
             }
         }
 

@@ -75,7 +75,8 @@ public class EnemyTests : Game
     public void TheRangedEnemyClosesToShootingRangeThenStandsAndFiresAimedBullets()
     {
         Level("Level_1");
-        Spawn("Skeleton(Clone)");
+        // Its own damage differs from the bullet prefab's 5, and every bullet must carry it.
+        Spawn("Skeleton(Clone)").GetComponent<EnemyShootAndChase>().dmg = 7f;
         Run("wait 1.5");
         float stand = X("Skeleton(Clone)");
         Assert.InRange(stand - X("Player"), 2.95f, 3f);
@@ -83,8 +84,8 @@ public class EnemyTests : Game
         Assert.True(Get<Rigidbody2D>("EnemyBullet(Clone)").velocity.x < -3.9f);
         Run("wait 1");
         Assert.Equal(stand, X("Skeleton(Clone)"));
-        Assert.True(GameManager.instance.HP <= 95f);
-        Assert.Equal(0f, GameManager.instance.HP % 5f);
+        Assert.True(GameManager.instance.HP <= 93f);
+        Assert.Equal(0f, (100f - GameManager.instance.HP) % 7f);
     }
 
     [Fact]
