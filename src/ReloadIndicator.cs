@@ -19,7 +19,7 @@ public class ReloadIndicator : MonoBehaviour
     /// Reads the reload time once, so later changes to reloadingTime are not reflected in the bar.
     /// </summary>
     private void Start() {
-        Gun = GameObject.Find("Player").transform.GetChild(0).GetChild(1).gameObject; ;
+        Gun = GameObject.Find("Player").transform.GetChild(0).GetChild(1).gameObject;
         maxReload = Gun.GetComponent<SpawnBulletOnLeftClick>().reloadingTime;
         Blur.fillAmount = 0f;
         Light.color = Color.green;
