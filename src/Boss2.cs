@@ -30,7 +30,7 @@ public class Boss2 : MonoBehaviour
     public GameObject BigBullet;
     public GameObject NormalBullet;
 
-    private Vector3 MiddleShootingRange;
+    private Vector3 MiddleShootingPoint;
     public float xRandomRange = 1f;
 
     // summoning
@@ -130,8 +130,8 @@ public class Boss2 : MonoBehaviour
     {
 
         // The middle bullet spawns at a random x offset of up to xRandomRange around barrel 0.
-        MiddleShootingRange = weaponBarrel[0].transform.position + new Vector3(Random.Range(-xRandomRange, xRandomRange), 0f, 0f);
-        Instantiate(NormalBullet, MiddleShootingRange, Quaternion.identity);
+        MiddleShootingPoint = weaponBarrel[0].transform.position + new Vector3(Random.Range(-xRandomRange, xRandomRange), 0f, 0f);
+        Instantiate(NormalBullet, MiddleShootingPoint, Quaternion.identity);
     }
 
     /// <summary>
