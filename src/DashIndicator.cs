@@ -30,8 +30,7 @@ public class DashIndicator : MonoBehaviour
     //Update is called every frame
     void Update()
     {
-        // Counts down every frame; the player script presumably sets cooldownTime when a dash
-        // starts.
+        // Counts down every frame; PlayerMovement sets cooldownTime when a dash starts.
         StartCooldown();
     }
     //check if the time is up and reset the indicator
